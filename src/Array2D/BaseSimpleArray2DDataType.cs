@@ -1,0 +1,13 @@
+namespace Sellerix.ByteParser.DataTypes.Array2D
+{
+    /// <summary>
+    /// Two-dimensional arrays of any element type T.
+    /// </summary>
+    public class BaseSimpleArray2DDataType<T> : Array2DDataType<T, T[,]>
+    {
+        protected override T[,] Create(int row, int column)
+        {
+            return new T[row, column];
+        }
+    }
+}

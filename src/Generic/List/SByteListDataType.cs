@@ -1,0 +1,4 @@
+namespace Sellerix.ByteParser.DataTypes.Generic.List
+{
+    public sealed class SByteListDataType : BaseSimpleListDataType<sbyte> { }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.IO;
+using Sellerix.Types.Structs;
+
+namespace Sellerix.ByteParser.DataTypes.Generic
+{
+    public class RangeDataType<T> : BaseDataType<T> where T : IRange, new()
+    {
+        private BaseDataType _dataType;
+
+        private BaseDataType DataType
+        {
+            get { return _dataType ?? (_dataType = BaseLibrary.GetValue(typeof(T).GetGenericArguments()[0])); }
+        }
+
+        public override byte Size => (byte) (DataType.Size * 2);
+
+        protected override T DefaultObject => new T();
+
+        protected override T Read(BinaryReader reader)
+        {
+            var range = new T();
+            range.Init(DataType.ToObject(reader), DataType.ToObject(reader));
+            return range;
+        }
+
+        public override void WriteData(BinaryWriter writer, T data)
+        {
+            DataType.ToByteArray(writer, data.FromO);
+            DataType.ToByteArray(writer, data.ToO);
+        }
+
+        public override T CustomParse(string value)
+        {
+            var arr = value.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+            var obj1 = arr.Length > 0 ? DataType.Parse(arr[0]) : default(T);
+            var obj2 = arr.Length > 1 ? DataType.Parse(arr[1]) : default(T);
+            var range = new T();
+            range.Init(obj1, obj2);
+            return range;
+        }
+    }
+}
