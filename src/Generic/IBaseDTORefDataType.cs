@@ -43,7 +43,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
 
             long actualPosition = stream.Position;
             if (actualPosition > startPosition + size) {
-                InternalLog.e("'{0} Read(BinaryReader reader)': 'BinaryReader reader' read more data than the size of data type", this.Type);
+                InternalLog.Log.ByLevel(Logger.LogLevel.Error, "'{0} Read(BinaryReader reader)': 'BinaryReader reader' read more data than the size of data type", this.Type);
             }
             // Unread trailing bytes inside the size-prefixed block are skipped, so the next value
             // starts at the right offset.

@@ -19,7 +19,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
 
         private static Func<object, bool> CreateDefaultChecker(Type targetType)
         {
-            if (targetType.IsValueType && Nullable.GetUnderlyingType(targetType) == null)
+            if (targetType.IsValueType && System.Nullable.GetUnderlyingType(targetType) == null)
             {
                 var instance = Activator.CreateInstance(targetType);
                 return (Func<object, bool>)targetType.GetMethod("Equals", new[] { typeof(object) })
@@ -49,7 +49,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
             var start = stream.Position;
             for (int i = 0; i < CachedProperties.Length; i++)
             {
-                if (i >= bits.Count || !bits[CachedProperties[i].AttributeT.Order])
+                if (i >= bits.Count || !bits[i])
                 {
                     if (CachedProperties[i].AttributeT.IsRequired)
                     {
