@@ -207,11 +207,11 @@ namespace Sellerix.ByteParser.DataTypes {
         }
 
         /// <summary>
-        /// Makes the generic data type for the given type arguments; an exception from its
+        /// Makes the generic data type for the given type argument; an exception from its
         /// constructor reaches the caller unwrapped.
         /// </summary>
-        private static BaseDataType Create(Type genericDataType, params Type[] typeArguments) {
-            Type dataType = genericDataType.MakeGenericType(typeArguments);
+        private static BaseDataType Create(Type genericDataType, Type typeArgument) {
+            Type dataType = genericDataType.MakeGenericType(typeArgument);
             return (BaseDataType)Activator.CreateInstance(dataType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DoNotWrapExceptions, null, null, null);
         }
     }
