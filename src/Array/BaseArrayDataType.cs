@@ -36,9 +36,9 @@ namespace Sellerix.ByteParser.DataTypes.Array
 
         protected void WriteSize(BinaryWriter writer, int length)
         {
-            // The cast to ushort keeps only the low 16 bits, so 65536 elements are written as a
-            // count of 0.
-            SizeDataType.WriteData(writer, (ushort)length);
+            // The count must fit a ushort; 65536 elements or more throw instead of being written
+            // under a wrapped count.
+            SizeDataType.WriteData(writer, checked((ushort)length));
         }
 
         public override void WriteData(BinaryWriter writer, TA data)

@@ -1,12 +1,13 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Sellerix.ByteParser.DataTypes.Array
 {
     /// <summary>
     /// Arrays of fixed-size primitives copied as raw bytes, with the count prefix written first.
     /// </summary>
-    public abstract class BaseSimpleArrayDataType<T> : BaseArrayDataType<T, T[]>
+    public abstract class BaseSimpleArrayDataType<T> : BaseArrayDataType<T, T[]> where T : struct
     {
         protected override T[] Create(ushort count)
         {
@@ -18,9 +19,9 @@ namespace Sellerix.ByteParser.DataTypes.Array
             var result = Create(count);
             // Byte length is count times element size, e.g. 3 ints take 12 bytes.
             var data = reader.ReadBytes(count * ValueDataType.Size);
-            // BlockCopy uses the bytes actually read, so a short stream leaves the tail elements
+            // The copy uses the bytes actually read, so a short stream leaves the tail elements
             // at default.
-            Buffer.BlockCopy(data, 0, result, 0, data.Length);
+            data.CopyTo(MemoryMarshal.AsBytes(result.AsSpan()));
             return result;
         }
 
@@ -28,7 +29,7 @@ namespace Sellerix.ByteParser.DataTypes.Array
         {
             // Data is copied in memory byte order, so both sides need the same endianness.
             var bytes = new byte[data.Length * ValueDataType.Size];
-            Buffer.BlockCopy(data, 0, bytes, 0, bytes.Length);
+            MemoryMarshal.AsBytes(data.AsSpan()).CopyTo(bytes);
             writer.Write(bytes);
         }
     }

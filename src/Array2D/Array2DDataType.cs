@@ -18,7 +18,7 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
         public override byte Size => 4;
         protected override TA DefaultObject => Create(0, 0);
         protected virtual string ToViewStringSeparator => ",";
-        protected virtual string ToEditStringSeparator => "\r\n";
+        protected virtual string ToEditStringSeparator => ",";
         protected virtual char[] CustomParseSplitChars => new[] { ',', ' ', '\r', '\n' };
 
         protected override TA Read(BinaryReader reader)
@@ -135,8 +135,8 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
             for (var y = 0; y < rows; y++)
             {
                 result.Append(ValueDataType.ToViewString(data[y, 0]));
-                // Cells in a row use the separator and rows end with a line break, so with the
-                // edit separator a 2x2 grid gives four lines.
+                // Cells in a row use the separator and rows end with a line break, so a 2x2 grid
+                // gives two lines.
                 for (var x = 1; x < data.GetLength(1); x++)
                 {
                     result.AppendFormat("{0}{1}", separator, ValueDataType.ToViewString(data[y, x]));
@@ -181,8 +181,7 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
             var data = value.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             if (data.Length == 0)
                 return new string[0, 0];
-            // Empty pieces are kept in the first row but dropped in later rows, so "1,,2" gives
-            // three columns in row 0 and two elsewhere.
+            // Empty pieces are kept in every row, so "1,,2" gives three columns.
             var result = data[0].Split(',');
             if (result.Length == 0)
                 return new string[0, 0];
@@ -195,7 +194,7 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
 
             for (var r = 1; r < data.Length; r++)
             {
-                result = data[r].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                result = data[r].Split(',');
                 // Ragged rows throw instead of being padded or cut short.
                 if (columnsCount != result.Length)
                     throw new Exception($"Exception in method {GetType().Name}.SplitString expected column count = {columnsCount}, but in row = {r} column count = {result.Length}");

@@ -88,7 +88,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic
             var dict = new T();
             foreach (var keyValue in values)
             {
-                var kvArr = keyValue.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                var kvArr = keyValue.Split(new[] { ':' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 if (kvArr.Length >= 2)
                 {
                     var key = _keyDataType.Parse(kvArr[0]);

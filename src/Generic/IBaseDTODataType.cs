@@ -41,7 +41,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
         }
 
         public override bool IsObjectsChanged(T oldObj, T newObj) {
-            return oldObj.IBaseDTOEquals(newObj);
+            return !oldObj.IBaseDTOEquals(newObj);
         }
 
         public override string ToEditString(T data) {

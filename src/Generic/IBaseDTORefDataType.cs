@@ -17,10 +17,12 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
         protected override T Read(BinaryReader reader) {
             T obj = new T();
 
-            // With no DataMember properties, no mask or size is read. This matches WriteData,
+            // With no DataMember properties, only the mask is read. This matches WriteData,
             // which writes only a one-byte mask in that case.
-            if (this.CachedProperties == null || this.CachedProperties.Length == 0)
+            if (this.CachedProperties == null || this.CachedProperties.Length == 0) {
+                this.ReadMask(reader);
                 return obj;
+            }
 
             BitArray mask = this.ReadMask(reader);
 
@@ -31,7 +33,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
             for (int i = 0; i < this.CachedProperties.Length; i++) {
                 // A property whose bit is clear keeps the default from new T(), unless it is
                 // required.
-                if (i >= mask.Count || mask[this.CachedProperties[i].AttributeT.Order] == false) {
+                if (i >= mask.Count || mask[i] == false) {
                     if (this.CachedProperties[i].AttributeT.IsRequired)
                         throw new Exception(String.Format("Type: '{0}', property: '{1}' must have a value.",
                             this.Type.Name, this.CachedProperties[i].PropertyName));
@@ -164,7 +166,8 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
 
         /// <summary>
         /// Reads the one-bits prefix byte by byte until the zero terminator. The count of one-bits
-        /// says how many more whole mask bytes follow.
+        /// says how many mask bytes follow the first; a prefix that runs past a byte has already
+        /// read count / 8 of them.
         /// </summary>
         public BitArray ReadMask(BinaryReader reader) {
             byte count = 0;
@@ -173,7 +176,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
             BitArray allBits = null;
             int k = 0;
             while (ok) {
-                var bits = new BitArray(reader.ReadBytes(1));
+                var bits = new BitArray(new[] { reader.ReadByte() });
                 for(int i = 0; i < bits.Count; i++) {
                     if (bits[i]) {
                         count++;
@@ -184,7 +187,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
                         // prefix and the terminator. With count 0 it gives 7; with count 1 it
                         // gives 6, so allBits holds 14 bits.
                         int last = (8 - (count + 1) % 8) % 8;
-                        allBits = new BitArray(count * 8 + last);
+                        allBits = new BitArray((count - count / 8) * 8 + last);
 
                         // Steps past the terminator bit. The rest of this byte holds the first
                         // presence bits.
@@ -197,9 +200,9 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
             }
 
             if (count > 0) {
-                // Fills the rest of allBits from the following count bytes. Their bit total must
-                // equal the space left, or the read fails.
-                BitArray onlyValues = new BitArray(reader.ReadBytes(count));
+                // Fills the rest of allBits from the following count - count / 8 bytes. Their bit
+                // total must equal the space left, or the read fails.
+                BitArray onlyValues = new BitArray(reader.ReadBytes(count - count / 8));
 
                 if(onlyValues.Length != (allBits.Length - k))
                     throw new Exception(String.Format("Different length, bits.Length={0}, propertyHasValues={1}", onlyValues.Length, allBits.Length - k));

@@ -33,8 +33,8 @@ namespace Sellerix.ByteParser.DataTypes.Generic
         public override T CustomParse(string value)
         {
             var arr = value.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-            var obj1 = arr.Length > 0 ? DataType.Parse(arr[0]) : default(T);
-            var obj2 = arr.Length > 1 ? DataType.Parse(arr[1]) : default(T);
+            var obj1 = arr.Length > 0 ? DataType.Parse(arr[0]) : DataType.GetDefaultObject;
+            var obj2 = arr.Length > 1 ? DataType.Parse(arr[1]) : DataType.GetDefaultObject;
             var vector = new T();
             vector.Init(obj1, obj2);
             return vector;

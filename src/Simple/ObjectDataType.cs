@@ -34,9 +34,10 @@ namespace Sellerix.ByteParser.DataTypes.Simple {
             }
 
             // Rejects a stored type that T cannot hold, which would otherwise fail on the cast
-            // below.
+            // below; its value is still read, so the next value starts at the right offset.
             if (!typeof(T).IsAssignableFrom(type)) {
                 Logger.Log.e($"Type typeFullName='{typeName}', assemblyName='{asmName}' is not assignable to '{typeof(T).FullName}'");
+                GetDataType(type).ToObject(reader);
                 return DefaultObject;
             }
 

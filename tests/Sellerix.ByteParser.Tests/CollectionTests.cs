@@ -42,6 +42,10 @@ namespace Sellerix.ByteParser.Tests {
             var enums = new[] { Small.B, Small.A };
             Assert.Equal(enums, enums.ToBytes().ToDataType<Small[]>());
             Assert.Empty(((int[])null).ToBytes().ToDataType<int[]>());
+            var guids = new[] { Guid.NewGuid(), Guid.NewGuid() };
+            Assert.Equal(guids, guids.ToBytes().ToDataType<Guid[]>());
+            var olderCopy = new DataTypes.Array.Simple.GuidArrayDataType();
+            Assert.Equal(guids, guids.ToBytes(olderCopy).ToDataType<DataTypes.Array.Simple.GuidArrayDataType, Guid[]>(olderCopy));
         }
 
         [Fact]
@@ -62,8 +66,10 @@ namespace Sellerix.ByteParser.Tests {
             Assert.Equal(dates, dates.ToBytes().ToDataType<Date[,]>());
             string nl = Environment.NewLine;
             Assert.Equal("1,2,3" + nl + "4,5,6", grid.ToViewString());
-            Assert.Equal("1\r\n2\r\n3" + nl + "4\r\n5\r\n6", grid.ToEditString());
             Assert.Equal(grid, BaseLibrary.GetValue<int[,]>().Parse(grid.ToViewString()));
+            Assert.Equal(grid, BaseLibrary.GetValue<int[,]>().Parse(grid.ToEditString()));
+            var gaps = new[,] { { "a", "b" }, { "", "d" } };
+            Assert.Equal(gaps, BaseLibrary.GetValue<string[,]>().Parse(gaps.ToViewString()));
             Assert.ThrowsAny<Exception>(() => BaseLibrary.GetValue<int[,]>().Parse("1,2\n3"));
         }
 
@@ -76,6 +82,8 @@ namespace Sellerix.ByteParser.Tests {
             Assert.Equal("1,2,3", ints.ToViewString());
             Assert.Equal(new List<int> { 4, 5 }, BaseLibrary.GetValue<List<int>>().Parse("4\r\n5"));
             Assert.Equal(strings, BaseLibrary.GetValue<List<string>>().Parse("a\nb"));
+            var guids = new List<Guid> { Guid.NewGuid(), Guid.NewGuid() };
+            Assert.Equal(guids, guids.ToBytes().ToDataType<List<Guid>>());
         }
 
         [Fact]
@@ -84,6 +92,7 @@ namespace Sellerix.ByteParser.Tests {
             Assert.Equal(dict, dict.ToBytes().ToDataType<Dictionary<int, string>>());
             Assert.Equal("1:a\r\n2:b\r\n", dict.ToViewString());
             Assert.Equal(dict, BaseLibrary.GetValue<Dictionary<int, string>>().Parse("1:a\r\n2:b\r\n"));
+            Assert.Equal("12:30", ((Dictionary<int, string>)BaseLibrary.GetValue<Dictionary<int, string>>().Parse("1:12:30"))[1]);
             Assert.True(BaseLibrary.GetValue<Dictionary<int, string>>().IsObjectsChanged(dict, new Dictionary<int, string> { [1] = "a", [2] = "c" }));
         }
 
@@ -104,6 +113,8 @@ namespace Sellerix.ByteParser.Tests {
             var vector = (Vector2<short>)BaseLibrary.GetValue<Vector2<short>>().Parse("3:-4");
             Assert.Equal(((short)3, (short)-4), (vector.X, vector.Y));
             Assert.Equal(vector, vector.ToBytes().ToDataType<Vector2<short>>());
+            var xOnly = (Vector2<short>)BaseLibrary.GetValue<Vector2<short>>().Parse("3");
+            Assert.Equal(((short)3, (short)0), (xOnly.X, xOnly.Y));
         }
     }
 }

@@ -61,13 +61,16 @@ namespace Sellerix.ByteParser.Tests {
                 BaseLibrary.String.WriteData(writer, "OldAssembly");
                 BaseLibrary.String.WriteData(writer, "Old.Namespace.Counter");
                 BaseLibrary.Int.WriteData(writer, 42);
+                BaseLibrary.Int.WriteData(writer, 7);
                 bytes = stream.ToArray();
             }
 
             Assert.Null(bytes.ToDataType<object>());
             BaseLibrary.RegisterTypeName("Old.Namespace.Counter, OldAssembly", typeof(int));
             Assert.Equal(42, bytes.ToDataType<object>());
-            Assert.Null(bytes.ToDataType<IDisposable>());
+            using var reader = new BinaryReader(new MemoryStream(bytes));
+            Assert.Null(reader.ToDataType<IDisposable>());
+            Assert.Equal(7, reader.ToDataType<int>());
         }
 
         [Fact]

@@ -1,5 +1,7 @@
+using System;
 using System.Collections;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace Sellerix.ByteParser.DataTypes.Array.Simple
 {
@@ -9,6 +11,7 @@ namespace Sellerix.ByteParser.DataTypes.Array.Simple
     /// <typeparam name="T"></typeparam>
     /// <typeparam name="TA"></typeparam>
     public abstract class BaseSimpleArrayDataType<T, TA> : BaseArrayDataType<T, TA>
+        where T : struct
         where TA : class, IList
     {
         /// <summary>
@@ -21,7 +24,7 @@ namespace Sellerix.ByteParser.DataTypes.Array.Simple
         {
             // Arrays of primitives are copied as raw bytes in one block instead of element by
             // element.
-            System.Array array = Create(count) as System.Array;
+            T[] array = Create(count) as T[];
 
             if (array != null)
             {
@@ -30,12 +33,18 @@ namespace Sellerix.ByteParser.DataTypes.Array.Simple
 
                 // If the stream ends early ReadBytes returns fewer bytes, and only those are
                 // copied, leaving the tail zero.
-                System.Buffer.BlockCopy(data, 0, array, 0, data.Length);
+                data.CopyTo(MemoryMarshal.AsBytes(array.AsSpan()));
 
                 return array as TA;
             }
 
-            return base.ReadArray(reader, count);
+            // Any other list is read element by element.
+            var list = Create(count);
+            for (var i = 0; i < count; i++)
+            {
+                list[i] = ValueDataType.ReadData(reader);
+            }
+            return list;
         }
 
         /// <summary>
@@ -45,7 +54,7 @@ namespace Sellerix.ByteParser.DataTypes.Array.Simple
         /// <param name="data"></param>
         protected override void WriteArray(BinaryWriter writer, TA data)
         {
-            System.Array array = data as System.Array;
+            T[] array = data as T[];
 
             if (array != null)
             {
@@ -53,13 +62,16 @@ namespace Sellerix.ByteParser.DataTypes.Array.Simple
                 // symmetric.
                 byte[] dataArray = new byte[data.Count * ValueDataType.Size];
 
-                System.Buffer.BlockCopy(array, 0, dataArray, 0, dataArray.Length);
+                MemoryMarshal.AsBytes(array.AsSpan()).CopyTo(dataArray);
 
                 writer.Write(dataArray);
                 return;
             }
 
-            base.WriteArray(writer, data);
+            foreach (var value in data)
+            {
+                ValueDataType.WriteData(writer, (T)value);
+            }
         }
     }
 }

@@ -1,9 +1,9 @@
 namespace Sellerix.ByteParser.DataTypes.Array.Simple
 {
     /// <summary>
-    /// This type derives from BaseArrayDataType directly, so it does not use the raw block copy.
+    /// This type derives from ArrayDataType, so it does not use the raw block copy.
     /// </summary>
-    public class UShortArrayDataType : BaseArrayDataType<ushort, ushort[]>
+    public class UShortArrayDataType : ArrayDataType<ushort, ushort[]>
     {
         protected override ushort[] Create(ushort count)
         {

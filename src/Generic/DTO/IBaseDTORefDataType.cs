@@ -41,7 +41,11 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
 
         protected override T Read(BinaryReader reader)
         {
-            if (CachedProperties == null || CachedProperties.Length == 0) return DefaultObject;
+            if (CachedProperties == null || CachedProperties.Length == 0)
+            {
+                ReadMask(reader);
+                return DefaultObject;
+            }
             var obj = (T)FormatterServices.GetUninitializedObject(typeof(T));
             var bits = ReadMask(reader);
             var sizeData = DataTypesSize.ReadSize(reader);
@@ -164,7 +168,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
             int k = 0;
             while (b)
             {
-                var masks1 = reader.ReadBytes(1);
+                var masks1 = new[] { reader.ReadByte() };
                 var bits = new BitArray(masks1);
                 for (var i = 0; i < bits.Count; i++)
                 {
@@ -175,8 +179,8 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
                     else
                     {
                         b = false;
-                        var dif = 8 - ((f + 1) % 8);
-                        masks = new BitArray((f * 8) + dif);
+                        // The f + 1 mask bytes less the f count bits and the zero bit.
+                        masks = new BitArray(7 * (f + 1));
                         i++;
                         for (; i < bits.Count; i++)
                         {
@@ -187,7 +191,8 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
             }
             if (f > 0)
             {
-                var masks2 = reader.ReadBytes(f);
+                // The count bits and the zero bit took f / 8 + 1 of the f + 1 bytes.
+                var masks2 = reader.ReadBytes(f - f / 8);
                 var bits2 = new BitArray(masks2);
                 if (bits2.Length != masks.Length - k)
                 {

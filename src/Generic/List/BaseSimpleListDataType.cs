@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace Sellerix.ByteParser.DataTypes.Generic.List
 {
-    public abstract class BaseSimpleListDataType<T> : BaseListDataType<List<T>>
+    public abstract class BaseSimpleListDataType<T> : BaseListDataType<List<T>> where T : struct
     {
         private FieldInfo _fieldListItems;
 
@@ -29,7 +30,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.List
             }
             var arrT = new T[count];
             var bytes = reader.ReadBytes((int)length);
-            Buffer.BlockCopy(bytes, 0, arrT, 0, bytes.Length);
+            bytes.CopyTo(MemoryMarshal.AsBytes(arrT.AsSpan()));
             return new List<T>(arrT);
         }
 
@@ -37,7 +38,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.List
         {
             var arrT = (T[])_fieldListItems.GetValue(data);
             var bytes = new byte[(data.Count) * ValueDataType.Size];
-            Buffer.BlockCopy(arrT, 0, bytes, 0, bytes.Length);
+            MemoryMarshal.AsBytes(arrT.AsSpan(0, data.Count)).CopyTo(bytes);
             writer.Write(bytes);
         }
     }

@@ -27,9 +27,8 @@ namespace Sellerix.ByteParser.Extensions {
         /// reports a change through its data type.
         /// </summary>
         public static bool IBaseDTOEquals(this IBaseDTO @this, IBaseDTO data) {
-            // The type comes from the argument, so a null argument throws here before anything
-            // else is compared.
-            Type type = data.GetType();
+            // The type comes from the argument, so a null argument differs from any object.
+            Type type = data?.GetType();
 
             if (@this.GetType() != type) {
                 return false;
