@@ -28,8 +28,8 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
             var column = DataTypesSize.ReadSize(reader);
             // When Create does not give a T[,], the payload is left unread and the default is
             // returned.
-            var tDataType = Create(row, column) as T[,];
-            if (tDataType == null)
+            var tData = Create(row, column) as T[,];
+            if (tData == null)
                 return DefaultObject;
 
             for (var r = 0; r < row; r++)
@@ -38,10 +38,10 @@ namespace Sellerix.ByteParser.DataTypes.Array2D
                 {
                     // Cells are read in row-major order, matching WriteData: for 2x3,
                     // [0,0],[0,1],[0,2],[1,0] and so on.
-                    tDataType[r, c] = ValueDataType.ReadData(reader);
+                    tData[r, c] = ValueDataType.ReadData(reader);
                 }
             }
-            var result = tDataType as TA;
+            var result = tData as TA;
             if (result == null) result = DefaultObject;
             return result;
         }

@@ -8,7 +8,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic
 {
     public class TupleDataType<T> : BaseDataType<T> where T : ITuple
     {
-        private readonly BaseDataType[] _dataType;
+        private readonly BaseDataType[] _dataTypes;
         private readonly int _length;
         private readonly ConstructorInfo _constructorInfo;
 
@@ -21,12 +21,12 @@ namespace Sellerix.ByteParser.DataTypes.Generic
             _length = genericArgs.Length;
             _constructorInfo = type.GetConstructors().FirstOrDefault(x => x.GetParameters().Length == _length);
 
-            _dataType = new BaseDataType[_length];
+            _dataTypes = new BaseDataType[_length];
             byte total = 0;
             for (int i = 0; i < _length; i++)
             {
                 var dataType = BaseLibrary.GetValue(genericArgs[i]);
-                _dataType[i] = dataType;
+                _dataTypes[i] = dataType;
                 total += dataType.Size;
             }
 
@@ -38,9 +38,9 @@ namespace Sellerix.ByteParser.DataTypes.Generic
             get
             {
                 var obj = new object[_length];
-                for (int i = 0; i < _dataType.Length; i++)
+                for (int i = 0; i < _dataTypes.Length; i++)
                 {
-                    obj[i] = _dataType[i].GetDefaultObject;
+                    obj[i] = _dataTypes[i].GetDefaultObject;
                 }
                 return CreateInstance(obj);
             }
@@ -51,7 +51,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic
             var obj = new object[_length];
             for (int i = 0; i < _length; i++)
             {
-                obj[i] = _dataType[i].ToObject(reader);
+                obj[i] = _dataTypes[i].ToObject(reader);
             }
             return CreateInstance(obj);
         }
@@ -65,7 +65,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic
         {
             for (int i = 0; i < data.Length; i++)
             {
-                _dataType[i].ToByteArray(writer, data[i]);
+                _dataTypes[i].ToByteArray(writer, data[i]);
             }
         }
 
@@ -76,7 +76,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic
             var data = new object[_length];
             for (int i = 0; i < _length; i++)
             {
-                data[i] = _dataType[i].Parse(valueArr[i].TrimStart());
+                data[i] = _dataTypes[i].Parse(valueArr[i].TrimStart());
             }
             return CreateInstance(data);
         }

@@ -168,8 +168,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
             int k = 0;
             while (b)
             {
-                var masks1 = new[] { reader.ReadByte() };
-                var bits = new BitArray(masks1);
+                var bits = new BitArray(new[] { reader.ReadByte() });
                 for (var i = 0; i < bits.Count; i++)
                 {
                     if (bits[i])
@@ -192,20 +191,19 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
             if (f > 0)
             {
                 // The count bits and the zero bit took f / 8 + 1 of the f + 1 bytes.
-                var masks2 = reader.ReadBytes(f - f / 8);
-                var bits2 = new BitArray(masks2);
-                if (bits2.Length != masks.Length - k)
+                var valueBits = new BitArray(reader.ReadBytes(f - f / 8));
+                if (valueBits.Length != masks.Length - k)
                 {
                     throw new Exception(string.Format("Different length, bits.Length={0}, propertyHasValues={1}",
-                        bits2.Length,
+                        valueBits.Length,
                         masks.Length - k));
                 }
-                var t2 = 0;
+                var t = 0;
                 while (k < masks.Length)
                 {
-                    masks[k] = bits2[t2];
+                    masks[k] = valueBits[t];
                     k++;
-                    t2++;
+                    t++;
                 }
             }
             return masks;

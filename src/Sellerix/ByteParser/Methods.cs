@@ -28,8 +28,8 @@ namespace Sellerix.ByteParser
 		}
 
 		public static object ToObject(this Type type, BinaryReader reader) {
-			var BaseDataType = BaseLibrary.GetValue(type);
-			return ToObject(BaseDataType, reader);
+			var dataType = BaseLibrary.GetValue(type);
+			return ToObject(dataType, reader);
 		}
 
 		static object ToObject(BaseDataType dataType, BinaryReader reader) {
@@ -62,7 +62,6 @@ namespace Sellerix.ByteParser
 						throw new Exception(string.Format("DataTypes[{0}], description[{1}]={2}, data[{1}]={3}", sb, i, description[i], data[i]), e);
 					}
 				}
-				return;
 			};
 			return BinaryStreamHelper.Write(action);
 		}

@@ -21,16 +21,16 @@ namespace Sellerix.ByteParser.Pools {
 
 
         public static T Read<T>(byte[] bytes, Func<BinaryReader, T> action) {
-            BinaryReaderStream w = BinaryReaderStreamPool.Instance.GetObject();
+            BinaryReaderStream r = BinaryReaderStreamPool.Instance.GetObject();
             // A null array throws here; callers in DataTypeExt check for null or empty before
             // calling.
-            w.MemoryStream.Write(bytes, 0, bytes.Length);
+            r.MemoryStream.Write(bytes, 0, bytes.Length);
             // Rewinds after the copy so the reader starts at the first byte rather than at the
             // end.
-            w.MemoryStream.Position = 0;
-            T r = action.Invoke(w.BinaryReader);
-            BinaryReaderStreamPool.Instance.PutObject(w);
-            return r;
+            r.MemoryStream.Position = 0;
+            T result = action.Invoke(r.BinaryReader);
+            BinaryReaderStreamPool.Instance.PutObject(r);
+            return result;
         }
     }
 }
