@@ -74,7 +74,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
                 var prop = this.CachedProperties[i];
                 var value = prop.GetValue(data);
 
-                if (prop.PropertyTypeIsValueType == true) {
+                if (prop.PropertyTypeIsValueType) {
                     // An optional value-type property equal to its type's default, such as 0 or
                     // false, is left out of the mask and the body.
                     if (prop.AttributeT.IsRequired == false) {
@@ -113,7 +113,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
                
                     if (o != null)
                         this.DataTypes[i].ToByteArray(binaryWriter, o);
-                };
+                }
             });
 
             DataTypesSize.WriteSize(writer, buffer.Length);

@@ -84,7 +84,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic {
             var result = new StringBuilder();
 
             for (int i = 0; i < this.CachedProperties.Length; i++) {
-                var prop = (CachedProperty)this.CachedProperties[i];
+                var prop = this.CachedProperties[i];
                 var value = prop.GetValue(data);
                 var temp = BaseLibrary.GetValue(prop.PropertyType).ToViewString(value);
                 result.Append(temp);

@@ -41,8 +41,7 @@ namespace Sellerix.ByteParser.DataTypes.Simple {
                 return DefaultObject;
             }
 
-            object newObj = GetDataType(type).ToObject(reader);
-            return (T)newObj;
+            return (T)GetDataType(type).ToObject(reader);
         }
 
         private static BaseDataType GetDataType(Type type) {

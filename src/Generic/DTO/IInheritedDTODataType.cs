@@ -11,7 +11,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.DTO
     {
         public override bool IsObjectsChanged(T oldObj, T newObj)
         {
-            return !((IBaseDTO)oldObj).IBaseDTOEquals(newObj);
+            return !oldObj.IBaseDTOEquals(newObj);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Sellerix.ByteParser.DataTypes.Generic.List
         protected sealed override void WriteList(BinaryWriter writer, List<T> data)
         {
             var arrT = (T[])_fieldListItems.GetValue(data);
-            var bytes = new byte[(data.Count) * ValueDataType.Size];
+            var bytes = new byte[data.Count * ValueDataType.Size];
             MemoryMarshal.AsBytes(arrT.AsSpan(0, data.Count)).CopyTo(bytes);
             writer.Write(bytes);
         }
