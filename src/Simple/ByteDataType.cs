@@ -21,7 +21,7 @@ namespace Sellerix.ByteParser.DataTypes.Simple
             return byte.Parse(value);
         }
 
-        public int MaxValue => 255;
+        public int MaxValue => byte.MaxValue;
 
         public void Write(BinaryWriter writer, int value)
         {
